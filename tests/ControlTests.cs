@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using prisavio.ui;
 using Xunit;
 
 // Mono's Windows Forms is not thread-safe: one test at a time.
@@ -8,6 +7,9 @@ using Xunit;
 
 namespace prisavio.ui.tests {
 	public class ControlTests {
+		// The colour of the placeholder pixel_tower2.bmp.
+		static readonly int Picture = Color.FromArgb(70, 130, 180).ToArgb();
+
 		static Form Show(Control control) {
 			Form form = new Form();
 			form.Controls.Add(control);
@@ -57,7 +59,6 @@ namespace prisavio.ui.tests {
 						white++;
 			Assert.True(white > 0);
 		}
-			static readonly int Picture = Color.FromArgb(70, 130, 180).ToArgb();
 
 		[Fact]
 		public void PixelProgressBarFillsItsPictureFromTheBottomUp() {
