@@ -42,12 +42,15 @@ namespace prisavio.ui {
 			Invalidate();
 		}
 		public Bitmap GetBitmap() {
+			if (vals == null)
+				return new Bitmap(this.Width, this.Height);
 			return DrawPie();
 		}
 		private void PieGraph_Paint(object sender, System.Windows.Forms.PaintEventArgs e) {
 			if (vals == null)
 				return;
-			e.Graphics.DrawImage(DrawPie(), 0, 0);
+			using (Bitmap map = DrawPie())
+				e.Graphics.DrawImage(map, 0, 0);
 		}
 		/// <summary>
 		/// Builds a new bitmap at the control's current size each time; the caller of GetBitmap
@@ -83,7 +86,10 @@ namespace prisavio.ui {
 				SizeF size=g.MeasureString(text,font,150,sf);
 				max = Width/2-size.Width;
 				g.DrawString(text, font, Brushes.White, max, (float)(0), sf);
+				sf.Dispose();
 			}
+			font.Dispose();
+			g.Dispose();
 			return map;
 		}
 
