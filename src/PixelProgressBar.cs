@@ -61,6 +61,7 @@ namespace prisavio.ui {
 				int length=image.Height-loc_y+10;
 				Bitmap progress = CopyBitmap(image,new Rectangle(loc_x,loc_y,width,length));
 				gr.DrawImage(progress,0,loc_y);
+				progress.Dispose();
 			}
 		}
 		#endregion
@@ -98,14 +99,14 @@ namespace prisavio.ui {
 		
 		/// <summary>
 		/// Write-only. The value is a step count, not a height: max becomes the image height and
-		/// step its integer share, e.g. a 360-pixel image with Max = 40 gives step 9. Ignored while
-		/// no image is set.
+		/// step its integer share, at least one pixel, e.g. a 360-pixel image with Max = 40 gives
+		/// step 9. Ignored while no image is set.
 		/// </summary>
 		public int Max {
 			set {
 				if(image != null) {
 					max=image.Height;
-					step = image.Height/value;
+					step = Math.Max(1, image.Height/value);
 				}
 			}
 		}
@@ -114,6 +115,9 @@ namespace prisavio.ui {
 		#endregion
 		private void PixelProgressBar_Load(object sender, System.EventArgs e)
 		{
+			// A picture the caller set before loading stays.
+			if (image != null)
+				return;
 			Assembly asm = Assembly.GetExecutingAssembly();
 			// The resource name must match the embedded bitmap's namespace and file name exactly.
 			Stream img_stream = asm.GetManifestResourceStream("prisavio.ui.pixel_tower2.bmp");

@@ -73,6 +73,12 @@ namespace prisavio.ui.tests {
 				Assert.NotEqual(Picture, At(map, 0.5, 0.2));
 				Assert.True(bar.Step());
 				Assert.False(bar.Step());
+				// More steps than pixels: one pixel a step, and the bar still ends.
+				bar.Reset();
+				bar.Max = 1000;
+				for (int i = 1; i < 360; i++)
+					Assert.True(bar.Step());
+				Assert.False(bar.Step());
 			}
 		}
 
@@ -106,6 +112,11 @@ namespace prisavio.ui.tests {
 				Assert.Equal(mine.Size, bar.Size);
 				Assert.Equal(Color.Crimson.ToArgb(), At(map, 0.5, 0.8));
 				Assert.NotEqual(Color.Crimson.ToArgb(), At(map, 0.5, 0.2));
+				// A picture set before the bar is loaded stays.
+				PixelProgressBar early = new PixelProgressBar();
+				early.ProgressImage = mine;
+				using (Show(early))
+					Assert.Same(mine, early.ProgressImage);
 			}
 		}
 
