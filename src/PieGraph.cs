@@ -12,7 +12,7 @@ namespace prisavio.ui {
 		/// </summary>
 		SolidBrush[] brushes = new SolidBrush[10];
 		double []vals;
-		string []t;
+		string []labels;
 		private System.ComponentModel.Container components = null;
 
 		public PieGraph() {
@@ -34,10 +34,10 @@ namespace prisavio.ui {
 		/// </summary>
 		public void SetValues(double []values, string []text) {
 			vals = new double[values.Length];
-			t = text;
+			labels = text;
 			for (int i = 0; i < values.Length; i++) {
 				// Converts a percentage to degrees, e.g. 25 becomes 90.
-				vals[i] = ((double)values[i] / 100) * 360;
+				vals[i] = (values[i] / 100) * 360;
 			}
 			Invalidate();
 		}
@@ -68,13 +68,11 @@ namespace prisavio.ui {
 			}
 
 			Font font = new Font("Helvetica", 14);
-			Point point = new Point(Width / 2, Height / 2);
 			// Labels are placed relative to the centre of the pie.
-			g.TranslateTransform(point.X, point.Y);
-			angle = 0;
-			float max = 0;
+			g.TranslateTransform(Width / 2, Height / 2);
+			float labelX = 0;
 			for (int i = 0; i < vals.Length; i++) {
-				string text = t[i];
+				string text = labels[i];
 				// Rotations accumulate, so each label is drawn at the far edge of its own slice,
 				// right-aligned near the rim.
 				g.RotateTransform((float)vals[i]);
@@ -84,8 +82,8 @@ namespace prisavio.ui {
 				// Measures with a 150-pixel wrap width so the label can be pulled in from the edge
 				// by its width.
 				SizeF size=g.MeasureString(text,font,150,sf);
-				max = Width/2-size.Width;
-				g.DrawString(text, font, Brushes.White, max, (float)(0), sf);
+				labelX = Width/2-size.Width;
+				g.DrawString(text, font, Brushes.White, labelX, 0, sf);
 				sf.Dispose();
 			}
 			font.Dispose();
